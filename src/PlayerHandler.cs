@@ -73,9 +73,9 @@ public class PlayerHandler : MonoBehaviour
                 // The max-buy count depends on gold, so it is recomputed after spending.
                 MB.FindMax();
             }
-            // update pastgold
-            pastGold = gold;
         }
+        // update pastgold every frame, so the next drop is measured from the gold now
+        pastGold = gold;
     }
 
 
