@@ -76,8 +76,8 @@ public static class GameScene
         popup.MainText = Label("Text", popup.gameObject);
         ButtonObject("Close", popup.gameObject, "Close");
 
-        // Shop: multi-buy and the helpers
-        MultibuyHandler multiBuy = Make("MultiBuy", menu.ShopObjects).AddComponent<MultibuyHandler>();
+        // Multi-buy, always in sight, and the helpers in the shop
+        MultibuyHandler multiBuy = Make("MultiBuy", canvas, 0, -560).AddComponent<MultibuyHandler>();
         multiBuy.buttons = new[] { ButtonObject("X1", multiBuy.gameObject, "x1"), ButtonObject("X10", multiBuy.gameObject, "x10"),
             ButtonObject("X100", multiBuy.gameObject, "x100"), ButtonObject("Max", multiBuy.gameObject, "Max") };
         GameObject grogList = Grid("GrogList", menu.ShopObjects, canvy, 40, 8, false, true, false);

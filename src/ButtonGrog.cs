@@ -199,7 +199,7 @@ public class ButtonGrog : MonoBehaviour
         /// Updates the price of grog based on stored level
         /// (also rounds them nicely)
         /// </summary>
-        Text priceText = GetComponentInChildren<Text>();
+        Text priceText = GetComponentInChildren<Text>(true);
         // The bonus shown is Damage * multiPlier. Other grog types leave the price text unchanged.
         if (grog.GetComponent<Grog>().grogType == Grog.GrogType.ClickDamage)
         {

@@ -116,6 +116,8 @@ public class GameTests : IDisposable
         Load(bosses: true);
         GameObject boss = Encounters.currentEncounter;
         Assert.Equal(10 + 5 * 1 * 3, Encounters.MaxHealth, 4);
+        // the loot comes while another tab hides the shop
+        Program.Press("Menu", "ItemButtonHit");
         KillBoss("SpeedLoot", "SpecialGrogLoot");
         Assert.False(Encounters.LootRoller.activeInHierarchy);
         Assert.True(Helper("SpecialHelperButton").found);
@@ -123,6 +125,7 @@ public class GameTests : IDisposable
         Assert.Equal(25, Player.DPS);
         Assert.False(Player.ItemSlots[0].GetComponent<GrogItem>().found);
         Assert.NotSame(boss, Encounters.currentEncounter);
+        Program.Press("Menu", "ShopButtonHit");
         Assert.Contains("SpecialHelper/Damage: 25 DPS", Screen);
     }
 

@@ -75,17 +75,17 @@ namespace UnityEngine
             return null;
         }
 
-        /// Itself first, then its children depth-first; active objects only.
-        public T GetComponentInChildren<T>() where T : Component
+        /// Itself first, then its children depth-first; active objects only, unless asked.
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component
         {
-            if (!activeInHierarchy)
+            if (!includeInactive && !activeInHierarchy)
             {
                 return null;
             }
             T found = GetComponent<T>();
             foreach (RectTransform child in rectTransform.children)
             {
-                found = found ?? child.gameObject.GetComponentInChildren<T>();
+                found = found ?? child.gameObject.GetComponentInChildren<T>(includeInactive);
             }
             return found;
         }
@@ -159,7 +159,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-        public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component =>
+            gameObject.GetComponentInChildren<T>(includeInactive);
 
         internal virtual Component CopyTo(GameObject owner)
         {
