@@ -12,8 +12,8 @@ using Xunit;
 
 /// <summary>
 /// The jobs, played through the example's scene with its own tap, wait and press; each test
-/// saves to a fresh folder. Chance is set where it would decide: no bosses unless asked, no
-/// crits.
+/// saves to a fresh folder. Chance is set where it would decide: no bosses unless asked, the
+/// loot a boss's slots show, and crits where damage is counted.
 /// </summary>
 public class GameTests : IDisposable
 {
