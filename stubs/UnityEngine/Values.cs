@@ -14,8 +14,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
-        public override string ToString() => "(" + x + ", " + y + ")";
     }
 
     public struct Vector3
