@@ -60,10 +60,8 @@ public class GoldUpdater : MonoBehaviour
         {
             text = (Gold / 1e+18).ToString("0.#") + " q";
         }
-        else if (Gold < 1e+23)
+        else if (Gold < 1e+24)
         {
-            // This band stops at 1e+23 but divides by 1e+21, so the next band starts at 1e+23 and
-            // divides by 1e+24.
             text = (Gold / 1e+21).ToString("0.#") + " S";
         }
         else if (Gold < 1e+26)
