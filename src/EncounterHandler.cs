@@ -126,7 +126,7 @@ public class EncounterHandler : MonoBehaviour
         else
         {
             // spawn the encounter
-            GameObject nextScreen = (GameObject)Instantiate(nextEncounter);
+            GameObject nextScreen = Instantiate(nextEncounter);
             // set its parent
             nextScreen.GetComponent<RectTransform>().SetParent(encArea.GetComponent<RectTransform>());
             // resize
@@ -248,7 +248,7 @@ public class EncounterHandler : MonoBehaviour
     }
     public GameObject SpawnObject(GameObject obj)
     {
-        GameObject spawned = (GameObject)Instantiate(obj);
+        GameObject spawned = Instantiate(obj);
         spawned.GetComponent<RectTransform>().SetParent(encArea.GetComponent<RectTransform>());
         spawned.GetComponent<RectTransform>().offsetMax = new Vector2(spawned.GetComponent<RectTransform>().offsetMax.x, 0);
         spawned.GetComponent<RectTransform>().offsetMin = new Vector2(spawned.GetComponent<RectTransform>().offsetMin.x, 0);
