@@ -33,7 +33,7 @@ public class HealthUpdater : MonoBehaviour
 
             // The slider maximum is set before the value, so the value is not clamped to an old
             // maximum.
-            gameObject.GetComponentInChildren<Text>().text = GU.formatGold(EH.Health) + " / " + GU.formatGold(EH.MaxHealth); ;
+            gameObject.GetComponentInChildren<Text>().text = GU.formatGold(EH.Health) + " / " + GU.formatGold(EH.MaxHealth);
 
             gameObject.GetComponent<Slider>().value = (float)EH.Health;
         }
