@@ -301,20 +301,20 @@ public class PlayerHandler : MonoBehaviour
     {
         // The one-second wait lets other Start methods run so DPS holds its loaded value first.
         yield return new WaitForSeconds(1f);
-        double gold = 0;
+        double offlineGold = 0;
         // Calculate offline total 
         if (t.TotalSeconds > offlineTime)
         {
             // Offline time is capped at offlineTime seconds. Example: DPS 10, a cap of 3600 and a
             // reducer of 4 give 9000 gold.
-            gold += DPS * offlineTime / offlineReducer;
+            offlineGold += DPS * offlineTime / offlineReducer;
         }
         else
         {
-            gold += DPS * t.TotalSeconds / offlineReducer;
+            offlineGold += DPS * t.TotalSeconds / offlineReducer;
         }
 
-        offlineMenu.GetComponent<OfflineCalculate>().gold = gold;
+        offlineMenu.GetComponent<OfflineCalculate>().gold = offlineGold;
         offlineMenu.SetActive(true);
     }
 
